@@ -31,4 +31,13 @@ public class AiHuman : MonoBehaviour
         }
         time -= Time.deltaTime;
     }
+    // The health component's death message; a job's passenger or suspect, whose AiHuman the job
+    // turned off, is no pedestrian.
+    void OnDead()
+    {
+        if (enabled)
+        {
+            Offence.Instance.PedastrianKilled();
+        }
+    }
 }

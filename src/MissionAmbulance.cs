@@ -55,9 +55,14 @@ public class MissionAmbulance : MonoBehaviour
         int missionNum = Mathf.Clamp(PlayerPrefs.GetInt("Ambulance", 0),0, mission.Length-1);
         currentMission = mission[missionNum];
 
-        // Start and finish are drawn independently, so they can land on the same stop point.
+        // The finish is drawn again until it differs from the start, when there is more than one
+        // stop point.
         randomStartNum = Random.Range(0, pointsList.stopPoints.Count);
         randomFinishNum = Random.Range(0, pointsList.stopPoints.Count);
+        while (randomFinishNum == randomStartNum && pointsList.stopPoints.Count > 1)
+        {
+            randomFinishNum = Random.Range(0, pointsList.stopPoints.Count);
+        }
 
         // Flags record which points were filled at random so DisableCurrentMissionObjects clears
         // only those.

@@ -110,18 +110,16 @@ public class MissionTruck : MonoBehaviour
     void DisableCurrentMissionObjects()
     {
         currentMission.finishPoint.SetActive(false);
+        currentMission.finishPoint.GetComponent<MeshRenderer>().enabled = true;
 
 
         if (randomFinishPoint)
         {
+            Destroy(currentMission.finishPoint.GetComponent<PointTruck>());
             currentMission.finishPoint = null;
         }
         if (randomCargoDestPoint)
         {
-            if (currentMission.cargoDestPoint)
-            {
-                Destroy(currentMission.cargoDestPoint.GetComponent<PointTruck>());
-            }
             currentMission.cargoDestPoint = null;
         }
 

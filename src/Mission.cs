@@ -1,0 +1,11 @@
+/// <summary>
+/// The job MissionManager starts.
+/// </summary>
+public enum Mission
+{
+    taxi,
+    police,
+    truck,
+    firefighter,
+    ambulance
+}
