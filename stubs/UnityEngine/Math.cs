@@ -80,11 +80,12 @@ namespace UnityEngine
         {
             get
             {
-                float m12 = 2 * (y * z - w * x);
-                double ax = Math.Asin(Math.Clamp(-m12, -1, 1)), ay, az;
-                if (Math.Abs(m12) < 0.9999f)
+                double m02 = 2 * (x * z + w * y), m12 = 2 * (y * z - w * x), m22 = 1 - 2 * (x * x + y * y);
+                double cosX = Math.Sqrt(m02 * m02 + m22 * m22);
+                double ax = Math.Atan2(-m12, cosX), ay, az;
+                if (cosX > 0.0001)
                 {
-                    ay = Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
+                    ay = Math.Atan2(m02, m22);
                     az = Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
                 }
                 else
