@@ -28,15 +28,12 @@ public static class Scenes
         go.SetActive(false);
         if (rect)
             go.AddComponent<RectTransform>();
-        if (parent)
-            go.transform.SetParent(parent.transform);
-        else
-            roots.Add(go);
+        go.transform.SetParent(parent ? parent.transform : null);
         go.transform.localPosition = new Vector3(x, 0, z);
         if (parent)
             go.SetActive(active);
-        else if (!active)
-            roots.Remove(go);
+        else if (active)
+            roots.Add(go);
         return go;
     }
 

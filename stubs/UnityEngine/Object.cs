@@ -65,7 +65,6 @@ namespace UnityEngine
             Attach(new Transform());
             EngineHost.Register(this);
         }
-        public GameObject() : this("New Game Object") { }
 
         public string tag { get; set; } = "Untagged";
         public GameObject gameObject { get { return this; } }
@@ -113,7 +112,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public bool CompareTag(string tag) { return gameObject.tag == tag; }
     }
@@ -137,7 +135,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         // Where the engine is in this script's life: Awake called, OnEnable in force, Start called.
-        internal bool awoken, onEnabled, started;
+        internal bool awakeCalled, enableCalled, startCalled;
 
         public void StartCoroutine(string methodName)
         {
