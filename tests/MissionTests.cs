@@ -132,6 +132,15 @@ public class MissionTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("Ambulance"));
         Assert.All(blinks, blink => Assert.False(blink.activeSelf));
         AssertFreed(ambulance.pointsList);
+
+        // The finish is never drawn on the start's stop point.
+        for (int i = 0; i < 20; i++)
+        {
+            ambulance.Begin();
+            Assert.NotSame(ambulance.currentMission.startPoint, ambulance.currentMission.finishPoint);
+            ambulance.MissionFailed();
+            EngineHost.Frame(0.02f);
+        }
     }
 
     [Fact]
