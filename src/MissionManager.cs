@@ -100,8 +100,6 @@ public class MissionManager : MonoBehaviour
     }
     public void AddMoney(int coins)
     {
-        string PlayerPrefKey = "SaveSelectorDataCharF";
-
         if (PlayerPrefs.HasKey(PlayerPrefKey))
         {
             // Save was loaded in Start; a key written after Start would leave Save null here.
