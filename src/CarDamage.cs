@@ -23,7 +23,7 @@ public class CarDamage : MonoBehaviour
         rb = GetComponent<Rigidbody>();
         if (carDamageSmokePrefab)
         {
-            GameObject smoke = (GameObject)Instantiate(carDamageSmokePrefab);
+            GameObject smoke = Instantiate(carDamageSmokePrefab);
             carDamageSmoke = smoke.GetComponent<EllipsoidParticleEmitter>();
             carDamageSmoke.emit = false;
             carDamageSmoke.transform.parent = transform;
@@ -34,7 +34,7 @@ public class CarDamage : MonoBehaviour
         }
         if (carDamageFirePrefab)
         {
-            GameObject fire = (GameObject)Instantiate(carDamageFirePrefab);
+            GameObject fire = Instantiate(carDamageFirePrefab);
             carDamageFire = fire.GetComponent<EllipsoidParticleEmitter>();
             carDamageFire.emit = false;
             carDamageFire.transform.parent = transform;
@@ -74,7 +74,7 @@ public class CarDamage : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         if (explodedCarPrefab)
         {
-            GameObject explodedCar = (GameObject)Instantiate(explodedCarPrefab, transform.position, transform.rotation);
+            Instantiate(explodedCarPrefab, transform.position, transform.rotation);
             // Resets the fuse so a car reused from the pool burns for the full ten seconds again.
             timeToExplode = 10;
             gameObject.SetActive(false);

@@ -66,7 +66,7 @@ public class CreateAI : MonoBehaviour
         }
         else
         {
-            cop = (GameObject)Instantiate(copPrefabs[type], point.position, point.rotation);
+            cop = Instantiate(copPrefabs[type], point.position, point.rotation);
         }
         Place(cop, point);
         return true;
